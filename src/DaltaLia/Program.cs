@@ -17,6 +17,10 @@ namespace DaltaLia
             {
                 dnssd = LoadLibrary("dnssd.dll");
             }
+            catch (DllNotFoundException)
+            {
+                return true;
+            }
             catch (Exception)
             {
 
