@@ -242,6 +242,7 @@ namespace DaltaLia
             DataRow r = ((DataRowView)gridBackup.CurrentRow.DataBoundItem).Row;
             string fileNameToRestore = getApplicationUserPath() + r["filename"].ToString();
             restore(fileNameToRestore);
+            setWorking(false);
         }
 
         private string getApplicationUserPath()
