@@ -31,31 +31,31 @@ namespace DaltaLia.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap bullet_red_ {
+        internal static global::System.Drawing.Bitmap bullet_red_ {
             get {
                 object obj = ResourceManager.GetObject("bullet_red_");
-                return ((System.Drawing.Bitmap)(obj));
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap time_add_ {
+        internal static global::System.Drawing.Bitmap time_add_ {
             get {
                 object obj = ResourceManager.GetObject("time_add_");
-                return ((System.Drawing.Bitmap)(obj));
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap time_delete_ {
+        internal static global::System.Drawing.Bitmap time_delete_ {
             get {
                 object obj = ResourceManager.GetObject("time_delete_");
-                return ((System.Drawing.Bitmap)(obj));
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap time_go_ {
+        internal static global::System.Drawing.Bitmap time_go_ {
             get {
                 object obj = ResourceManager.GetObject("time_go_");
-                return ((System.Drawing.Bitmap)(obj));
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
     }
