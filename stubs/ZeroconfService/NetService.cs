@@ -9,23 +9,22 @@ namespace ZeroconfService
     public class NetService
     {
         private string type;
-        private int publishedPort;
-        private string announcedHost;
-        private int announcedPort;
+        private string host;
+        private int port;
 
         public NetService(string domain, string type, string name, int port)
         {
             this.type = type;
             Name = name;
-            publishedPort = port;
+            this.port = port;
         }
 
         internal NetService(string type, string name, string[] announcement)
         {
             this.type = type;
             Name = name;
-            announcedHost = announcement[0];
-            announcedPort = int.Parse(announcement[1]);
+            host = announcement[0];
+            port = int.Parse(announcement[1]);
         }
 
         public string Name { get; private set; }
@@ -56,7 +55,7 @@ namespace ZeroconfService
         {
             Directory.CreateDirectory(Folder);
             string temporary = AnnouncementFile + ".new";
-            File.WriteAllLines(temporary, new string[] { "localhost", publishedPort.ToString() });
+            File.WriteAllLines(temporary, new string[] { "localhost", port.ToString() });
             File.Delete(AnnouncementFile);
             File.Move(temporary, AnnouncementFile);
         }
@@ -68,8 +67,8 @@ namespace ZeroconfService
 
         public void ResolveWithTimeout(int seconds)
         {
-            HostName = announcedHost;
-            Port = announcedPort;
+            HostName = host;
+            Port = port;
         }
     }
 }
