@@ -53,18 +53,21 @@ namespace DaltaLia
 
         void nsBrowser_DidRemoveService(NetServiceBrowser browser, NetService service, bool moreComing)
         {
-            Console.WriteLine("Service with Name:{0} no more available", nsService.Name);
-            nsService = null;
-            setConnected(false);
+            if (nsService != null && service.Name == nsService.Name)
+            {
+                Console.WriteLine("Service with Name:{0} no more available", nsService.Name);
+                nsService = null;
+                setConnected(false);
+            }
         }
 
         void nsBrowser_DidFindService(NetServiceBrowser browser, NetService service, bool moreComing)
         {
-            nsService = service;
-            Console.WriteLine("Service found with Name:{0}", nsService.Name);
+            Console.WriteLine("Service found with Name:{0}", service.Name);
 
-            if (nsService.Name == "iPhone")
+            if (service.Name == "iPhone")
             {
+                nsService = service;
                 setConnected(true);
                 nsService.ResolveWithTimeout(30);
             }
@@ -110,6 +113,11 @@ namespace DaltaLia
         {
             try
             {
+                if (e.Error != null)
+                {
+                    throw e.Error;
+                }
+
                 FileInfo f = new FileInfo(lastFileName);
                 long fileSz = f.Length;
                 if (fileSz == 0)
@@ -191,6 +199,9 @@ namespace DaltaLia
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                MessageBox.Show(m_ResourceManager.GetString("saveError") + "\n" + ex.Message);
+                pbTransfer.Visible = false;
+                setWorking(false);
             }
         }
 
@@ -217,6 +228,8 @@ namespace DaltaLia
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                MessageBox.Show(m_ResourceManager.GetString("error") + ":\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                pbTransfer.Visible = false;
             }
         }
 

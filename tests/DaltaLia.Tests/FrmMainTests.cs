@@ -10,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using ZalmeNixPhone;
+using ZeroconfService;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -158,6 +159,24 @@ namespace DaltaLia.Tests
             dialogWatch.Start();
         }
 
+        // Sets the phone's address and port by hand, as a user does through the connection state.
+        private void SetAddress(string address)
+        {
+            Answer(dialog =>
+            {
+                ((frmSetIPAddress)dialog).IPAddress = address;
+                ((frmSetIPAddress)dialog).Port = port;
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+            Get<ToolStripStatusLabel>("lblConnectionState").PerformClick();
+        }
+
+        private static void Pause()
+        {
+            DateTime end = DateTime.Now.AddSeconds(1.5);
+            WaitFor(() => DateTime.Now > end);
+        }
+
         [Fact]
         public void StartShowsTheSavedBackupsNewestFirst()
         {
@@ -219,6 +238,16 @@ namespace DaltaLia.Tests
             WaitFor(() => Status == "Connected to iPhone");
             Assert.True(Enabled("btnBackup"));
 
+            // Another service of the same type comes and goes: the phone stays the one in use.
+            NetService other = new NetService("", "_zalmenix._tcp.", "iPad", 1);
+            other.Publish();
+            Pause();
+            Answer(dialog => dialog.DialogResult = DialogResult.OK);
+            BackupAndCheck(new byte[] { 1 });
+            other.Stop();
+            Pause();
+            Assert.Equal("Connected to iPhone", Status);
+
             phone.Stop();
             phone = null;
             WaitFor(() => Status == "Not connected");
@@ -248,13 +277,7 @@ namespace DaltaLia.Tests
             Assert.False(Enabled("btnBackup"));
 
             StartPhone(data);
-            Answer(dialog =>
-            {
-                ((frmSetIPAddress)dialog).IPAddress = "localhost";
-                ((frmSetIPAddress)dialog).Port = port;
-                ((Button)dialog.AcceptButton).PerformClick();
-            });
-            Get<ToolStripStatusLabel>("lblConnectionState").PerformClick();
+            SetAddress("localhost");
             Assert.Equal("Connected to iPhone", Status);
             BackupAndCheck(data);
         }
@@ -285,6 +308,22 @@ namespace DaltaLia.Tests
             Assert.Equal("The file was created with 0 size. Please try again.", dialogText);
             Assert.Empty(Labels);
             Assert.Equal(0, Query("SELECT * FROM Backup").Rows.Count);
+
+            // A phone that can't be reached, then an address that is no address: the save error, and the buttons come back.
+            phone.Stop();
+            phone = null;
+            foreach (string address in new[] { "localhost", "" })
+            {
+                SetAddress(address);
+                Answer(dialog => dialog.DialogResult = DialogResult.OK);
+                Click("btnBackup");
+                WaitFor(() => dialogText != null);
+
+                Assert.StartsWith("Error saving file.", dialogText);
+                WaitFor(() => Enabled("btnBackup"));
+                Assert.False(Get<ToolStripProgressBar>("pbTransfer").Visible);
+                Assert.Empty(Labels);
+            }
         }
 
         [Fact]
@@ -302,6 +341,16 @@ namespace DaltaLia.Tests
 
             Assert.Equal(data, File.ReadAllBytes(phoneData));
             Assert.True(Enabled("btnBackup") && Enabled("btnRestore") && Enabled("btnDelete"));
+
+            // The phone can't be reached: the error is shown and the progress bar goes.
+            phone.Stop();
+            phone = null;
+            SetAddress("localhost");
+            Answer(dialog => dialog.DialogResult = DialogResult.OK);
+            Click("btnRestore");
+            Assert.StartsWith("Error:", dialogText);
+            Assert.False(Get<ToolStripProgressBar>("pbTransfer").Visible);
+            Assert.True(Enabled("btnRestore"));
         }
     }
 }
