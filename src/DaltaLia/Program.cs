@@ -7,7 +7,7 @@ namespace DaltaLia
     static class Program
     {
         [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
-        static extern IntPtr LoadLibrary(string librayName);
+        static extern IntPtr LoadLibrary(string libraryName);
 
         private static bool checkBonjour()
         {
