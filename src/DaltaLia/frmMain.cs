@@ -83,7 +83,7 @@ namespace DaltaLia
             }
             else
             {
-                lblConnectionState.Text =  m_ResourceManager.GetString("notConnected");;
+                lblConnectionState.Text = m_ResourceManager.GetString("notConnected");
                 lblConnectionState.Image = imgList.Images[0];
             }
 
@@ -320,7 +320,7 @@ namespace DaltaLia
                 File.Copy(Application.ExecutablePath.Substring(0, Application.ExecutablePath.LastIndexOf('\\') + 1) + fileName, getApplicationUserPath() + fileName, false);
             }
 
-            string cnnString  = String.Format("Data Source={0}{1};", getApplicationUserPath() , "ZalmeNix Synch Data.sqllite");
+            string cnnString = String.Format("Data Source={0}{1};", getApplicationUserPath(), fileName);
             SQLiteConnection cnn = new SQLiteConnection(cnnString);
 
             return cnn;
