@@ -223,14 +223,13 @@ namespace DaltaLia
                 HttpUploadHelper uploadHelper = new HttpUploadHelper();
                 uploadHelper.progressUpdate += new HttpUploadHelper.ProgressDelegate(onProgressUpdate);
                 uploadHelper.Upload(url, files, collection);
-                pbTransfer.Visible = false;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
                 MessageBox.Show(m_ResourceManager.GetString("error") + ":\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                pbTransfer.Visible = false;
             }
+            pbTransfer.Visible = false;
         }
 
         private void onProgressUpdate(long sentBytes, long totalBytes)
